@@ -223,8 +223,8 @@ namespace Nettention.Proud
 			
 			// Each ID is added to the taken list as soon as it passes. If a later ID fails,
 			// earlier IDs from the same proxy stay reserved, and the proxy is not attached.
-			RmiID[] list = proxy.GetRmiIDList();
-			for (int i = 0; i < proxy.RmiIDList.Length; ++i)
+			RmiID[] list = proxy.GetRmiIDList;
+			for (int i = 0; i < list.Length; ++i)
 			{
 				if ((ushort)list[i] < 100 || (ushort)list[i] > ((ushort)1 << 16) - 1)
 					throw new Exception(BadRmiIDErrorText);
