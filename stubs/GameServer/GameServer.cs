@@ -4,6 +4,7 @@
 // answers pings, and sends RMIs and user messages to a client that has joined.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -20,6 +21,11 @@ namespace Nettention.Proud.Stubs
 		/// </summary>
 		private int m_lastHostID = 1;
 		private Dictionary<int, Socket> m_clients = new Dictionary<int, Socket>();
+
+		/// <summary>
+		/// Called with the HostID of each client that joins, and of each that leaves.
+		/// </summary>
+		public Action<int> ClientJoined, ClientLeft;
 
 		/// <summary>
 		/// Starts listening on port, or on a free port when port is 0.
@@ -39,6 +45,18 @@ namespace Nettention.Proud.Stubs
 		public int Port
 		{
 			get { return ((IPEndPoint)m_listener.LocalEndpoint).Port; }
+		}
+
+		/// <summary>
+		/// The HostIDs of the clients that have joined
+		/// </summary>
+		public int[] HostIDs
+		{
+			get
+			{
+				lock (m_clients)
+					return m_clients.Keys.ToArray();
+			}
 		}
 
 		/// <summary>
@@ -153,6 +171,8 @@ namespace Nettention.Proud.Stubs
 							BitConverter.GetBytes(hostID).CopyTo(welcome, 0);
 							m_reply.CopyTo(welcome, 4);
 							Send(socket, Framing.Welcome, welcome);
+							if (ClientJoined != null)
+								ClientJoined(hostID);
 						}
 					}
 				}
@@ -166,6 +186,8 @@ namespace Nettention.Proud.Stubs
 				lock (m_clients)
 					m_clients.Remove(hostID);
 				socket.Close();
+				if (hostID != 0 && ClientLeft != null)
+					ClientLeft(hostID);
 			}
 		}
 	}
