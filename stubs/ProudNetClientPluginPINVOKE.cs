@@ -326,7 +326,7 @@ namespace Nettention.Proud
 						c.sink.joinServerComplete((int)ErrorType.ServerDisconnected, "The server closed the connection before answering.", IntPtr.Zero, 0);
 				}
 
-				if (c.tcp != null && c.hostID != (int)HostID.HostID_None && s_clock.ElapsedMilliseconds >= c.nextPingAt)
+				if (c.hostID != (int)HostID.HostID_None && s_clock.ElapsedMilliseconds >= c.nextPingAt)
 				{
 					c.pingSentAt = s_clock.ElapsedMilliseconds;
 					c.nextPingAt = long.MaxValue;
