@@ -118,9 +118,14 @@ namespace Nettention.Proud
 			return Get<T>(self.Handle);
 		}
 
+		private static void Delete(IntPtr ptr)
+		{
+			GCHandle.FromIntPtr(ptr).Free();
+		}
+
 		private static void Delete(HandleRef self)
 		{
-			GCHandle.FromIntPtr(self.Handle).Free();
+			Delete(self.Handle);
 		}
 
 		/// <summary>
@@ -143,7 +148,7 @@ namespace Nettention.Proud
 		public static void ProudNetClientPlugin_ChangeErrorReactionTypeToDebugOutputTypeWhenUnityEngine() { s_debugOutput = true; }
 
 		public static IntPtr new_NetConnectionParam() { return New(new ConnectionParam()); }
-		public static void delete_NetConnectionParam(HandleRef self) { GCHandle.FromIntPtr(Get<ConnectionParam>(self).protocolVersion).Free(); Delete(self); }
+		public static void delete_NetConnectionParam(HandleRef self) { Delete(Get<ConnectionParam>(self).protocolVersion); Delete(self); }
 		public static void NetConnectionParam_serverIP_set(HandleRef self, string value)
 		{
 			if (value == null)
@@ -371,7 +376,7 @@ namespace Nettention.Proud
 						}
 						finally
 						{
-							GCHandle.FromIntPtr(msg).Free();
+							Delete(msg);
 						}
 					});
 					break;
@@ -383,7 +388,7 @@ namespace Nettention.Proud
 					}
 					finally
 					{
-						GCHandle.FromIntPtr(rmiContext).Free();
+						Delete(rmiContext);
 					}
 					break;
 			}
