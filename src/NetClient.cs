@@ -226,7 +226,7 @@ namespace Nettention.Proud
 			RmiID[] list = proxy.GetRmiIDList;
 			for (int i = 0; i < list.Length; ++i)
 			{
-				if ((ushort)list[i] < 100 || (ushort)list[i] > ((ushort)1 << 16) - 1)
+				if ((ushort)list[i] < 1300 || (ushort)list[i] >= 63000)
 					throw new Exception(BadRmiIDErrorText);
 				
 				// Contains is a linear scan, so attaching n IDs in total costs O(n²) comparisons.
@@ -258,7 +258,7 @@ namespace Nettention.Proud
 			RmiID[] list = stub.GetRmiIDList;
 			for (int i = 0; i < list.Length; ++i)
 			{
-				if ((ushort)list[i] < 100 || (ushort)list[i] > ((ushort)1 << 16) - 1)
+				if ((ushort)list[i] < 1300 || (ushort)list[i] >= 63000)
 					throw new Exception(BadRmiIDErrorText);
 				
 				// Stub IDs are checked only against other stub IDs, never against proxy IDs.

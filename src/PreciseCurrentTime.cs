@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 
 
 namespace Nettention.Proud
@@ -26,12 +27,12 @@ namespace Nettention.Proud
 			// The lock keeps two first calls from each setting their own base time.
 			lock(timeCritSec)
 			{
-				long t = DateTime.Now.Ticks;
+				long t = Stopwatch.GetTimestamp();
 				if(baseTime == 0)
 					baseTime = t;
-				// Ticks are 100 ns, so dividing by 10000 gives milliseconds. The first call
-				// returns 0, and 25,000,000 ticks later the result is 2500.
-				return (t - baseTime) / 10000;
+				// Stopwatch.Frequency is ticks per second, so this gives milliseconds. The first
+				// call returns 0, and 2.5 s later the result is 2500.
+				return (long)((t - baseTime) * 1000.0 / Stopwatch.Frequency);
 			}
 		}
 	}
